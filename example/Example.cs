@@ -2,7 +2,7 @@
 using GodLib;
 using UnityEngine;
 
-MLog._cbWriteCriticalLog = (log, stackTrace) => Console.WriteLine("Critical: " + log + "\n" + stackTrace);
+MLog._cbWriteCriticalLog = (log, stackTrace) => Console.Write("Critical: " + log + "\n" + stackTrace);
 foreach (string arg in args) {
 	Time.frameCount++;
 	MLog.Log(arg);
