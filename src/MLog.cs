@@ -13,12 +13,11 @@ namespace GodLib {
 				if (_logEnable != value) {
 					_logEnable = value;
 					if (_logEnable) {	// in case of true
-						// Iterate over a copy: Log re-enqueues each message through MakeLog, which
-						// would change _QueueLog during the loop. Replayed entries get a second
-						// frame/time prefix and are stored again.
+						// Kept entries already carry their prefix: they go straight to the console and
+						// stay in _QueueLog as they are. Only the text is kept, so all replay as plain logs.
 						Queue<string> queueTemp = new Queue<string>(_QueueLog);
 						foreach (string log in queueTemp) {
-							Log(log);
+							Debug.Log(log);
 						}
 					}
 				}

@@ -63,9 +63,9 @@ public class MLogTests {
 		MLog.LogEnable = true;
 		string[] lines = Lines();
 		Assert.Equal(2, lines.Length);
-		Assert.Matches("^" + Stamp + Stamp + "a$", lines[0]);
+		Assert.Matches("^" + Stamp + "a$", lines[0]);
 		Assert.EndsWith("] b", lines[1]);
-		Assert.Equal(4, MLog._QueueLog.Count);
+		Assert.Equal(lines, MLog._QueueLog);
 	}
 
 	[Fact]
