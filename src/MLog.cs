@@ -13,8 +13,9 @@ namespace GodLib {
 				if (_logEnable != value) {
 					_logEnable = value;
 					if (_logEnable) {	// in case of true
-						// Kept entries already carry their prefix: they go straight to the console and
-						// stay in _QueueLog as they are. Only the text is kept, so all replay as plain logs.
+						// Kept entries already carry their prefix and go to the console as they are.
+						// Only the text is kept, so all replay as plain logs. The copy guards the loop
+						// against a log handler that logs again.
 						Queue<string> queueTemp = new Queue<string>(_QueueLog);
 						foreach (string log in queueTemp) {
 							Debug.Log(log);
